@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.IO.Ports;
 using System.Windows;
+using System.Xml.Linq;
 using Gurock.SmartInspect;
 
 namespace fenlaria
@@ -19,6 +21,26 @@ namespace fenlaria
         {
             InitializeComponent();
             sps = new SerialPortSettings();
+            LoadParameters(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Parameters.xml"));
+            AttributeDataGrid.ItemsSource = AllParameter.Values;
+        }
+
+        /// <summary>
+        /// This fills AllParameter from the parameter file: each parameter's id, description and
+        /// data type, and its values as code and shown text.
+        /// </summary>
+        private void LoadParameters(string path)
+        {
+            foreach (XElement parameter in XDocument.Load(path).Root.Elements("Parameter"))
+            {
+                basicSetting setting = new basicSetting((ushort)(int)parameter.Attribute("Id"), (string)parameter.Attribute("Description"));
+                setting.myDataType = (basicSetting.dataType)Enum.Parse(typeof(basicSetting.dataType), (string)parameter.Attribute("DataType"));
+                foreach (XElement value in parameter.Elements("Value"))
+                {
+                    setting.ValueDictionary.Add((string)value.Attribute("Code"), value.Value);
+                }
+                AllParameter.Add(setting.ID, setting);
+            }
         }
 
         /// <summary>
