@@ -43,6 +43,20 @@ namespace fenlaria
             }
         }
 
+        private void SerialPortSettingsButton_OnClick(object sender, RoutedEventArgs e)
+        {
+            sps.Show();
+        }
+
+        /// <summary>
+        /// ConnectScanner and sps are only hidden, so the process would outlive this window;
+        /// LeaveWindow's OK ends it.
+        /// </summary>
+        private void MainWindow_OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            new LeaveWindow().ShowDialog();
+        }
+
         /// <summary>
         /// This closes the open port, then opens the given one, or the stored one when port is
         /// null, with the stored baud rate, data bits, parity and stop bits.
