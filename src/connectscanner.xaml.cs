@@ -214,6 +214,10 @@ namespace fenlaria
             catch (Exception x)
             {
                 SiAuto.Main.LogException(x);
+                System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
+                {
+                    busyIndicator.IsBusy = false;
+                }));
                 return false;
             }
         }
