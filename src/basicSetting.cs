@@ -15,7 +15,7 @@ namespace fenlaria {
         public readonly ushort ID;
         public enum dataType { B, C, F, W, I, D, L, A, S, X, Z, Unknow};
         [Flags]
-        public enum permission { W = 8, R = 1, P = 2, Unknow = 4};
+        public enum permission { W, R, P = 2, Unknow = 4};
         public dataType myDataType;
         public permission myPermission;
         private Xml _attrSetInXml;
