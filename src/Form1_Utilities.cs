@@ -26,7 +26,6 @@ namespace fenlaria
             }
             else
             {
-                int length = param.Length;
                 string source = param;
                 StringBuilder pParam = new StringBuilder();
                 int start = 0;
