@@ -42,7 +42,7 @@ namespace fenlaria
         {
             try
             {
-                return STX.Concat(length).Concat(id).Concat(data).Concat(checkSum).Concat(ETX).ToArray().ToList();
+                return STX.Concat(length).Concat(id).Concat(data).Concat(checkSum).Concat(ETX).ToList();
             }
             catch (System.Exception x)
             {
